@@ -81,6 +81,7 @@ public class EnemyController : MonoBehaviour
         if (Time.time > startTime + lifetime)
         {
             Disappear();
+            return;
         }
         transform.position = Vector3.Lerp(transform.position, target.position, speed * Time.deltaTime);
 

@@ -113,16 +113,20 @@ public class PointsManager : Singleton<PointsManager>
 		bool stepsCondition = false;
 		bool timeCondition = false;
 
+		CompleteChallenge ("completeLevel");
+
 		if (level.levelTime >= levelTime)
 		{
 			timeCondition = true;
 			stats.stars++;
+			CompleteChallenge ("time");
 		}
 
 		if (level.levelSteps >= steps)
 		{
 			stepsCondition = true;
 			stats.stars++;
+			CompleteChallenge ("steps");
 		}
 
 		Singleton<PlayerInfoModel>.Instance.SetLevelStat (stats);

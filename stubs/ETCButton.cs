@@ -1,0 +1,10 @@
+// Stand-in for the touch-controls plug-in's button: whether it takes touches and is shown, and the
+// release of a press.
+public class ETCButton : UnityEngine.MonoBehaviour
+{
+    public bool activated = true;
+    public bool visible = true;
+    public bool pressed;
+
+    public void OnPointerUp(object eventData) => pressed = false;
+}

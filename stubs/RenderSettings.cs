@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.RenderSettings: the scene's skybox.
+namespace UnityEngine
+{
+    public static class RenderSettings
+    {
+        public static Material skybox;
+    }
+}
