@@ -113,8 +113,12 @@ public static class Program
         CompassController compass = Singleton<CompassController>.Instance;
         EnemyController enemy = UnityEngine.Object.FindObjectOfType<EnemyController>();
         Vector3 cell = Cell(scene.player.transform.position);
+        Block content = maze.GetBlockByKey($"{cell.x}_{cell.y}_{cell.z}"), ground = maze.GetBlockByKey($"{cell.x}_{cell.y - 1}_{cell.z}");
+        string on = content == null ? "" : content.isLift ? " on the lift" : content.isFinish ? " on the finish"
+            : content.GetComponent<TrapdoorController>() == null ? "" : !ground.gameObject.activeSelf ? " on a broken trapdoor"
+            : ground.GetComponent<Renderer>().material.color.Equals(Color.gray) ? " on a cracking trapdoor" : " on a trapdoor";
         string where = !scene.player.activeSelf || maze.level == null ? "no level" : cameraAnimation.startAnimation ? "camera flight"
-            : cameraAnimation.isActive ? "camera moving" : $"cell ({cell.x}, {cell.z}) floor {(cell.y + 1) / 2}";
+            : cameraAnimation.isActive ? "camera moving" : $"cell ({cell.x}, {cell.z}) floor {(cell.y + 1) / 2}{on}";
         string[] lines =
         {
             $"level {maze.level?.levelName ?? "-"} | {where} | steps {points.GetSteps()} | time {points.GetLevelTime()}"
