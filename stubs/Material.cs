@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        public Color color = Color.white;
+        public Color color = new Color(1, 1, 1);
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
         public Material() { }

@@ -73,7 +73,6 @@ namespace UnityEngine
                 {
                     nearest = at;
                     hitInfo.collider = collider;
-                    hitInfo.point = start + (end - start) * at;
                 }
             }
             return hitInfo.collider != null;

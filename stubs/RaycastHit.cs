@@ -1,9 +1,8 @@
-// Stand-in for UnityEngine.RaycastHit: what a line cast hit and where.
+// Stand-in for UnityEngine.RaycastHit: what a line cast hit.
 namespace UnityEngine
 {
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
     }
 }

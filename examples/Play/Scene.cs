@@ -21,7 +21,7 @@ public class Scene
 
         GameObject block = Root("Block");
         block.transform.localScale = new Vector3(BlockSize, BlockSize, BlockSize);
-        block.AddComponent<Renderer>().material.color = Color.white;
+        block.AddComponent<Renderer>();
         block.AddComponent<BoxCollider>();
         GameObject marker = Child("Marker", block, new Vector3(0, BlockSize / 2, 0));
         marker.AddComponent<Renderer>();
