@@ -70,8 +70,7 @@ public class EnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// Lerp moves a fraction speed * deltaTime of the remaining gap each frame; at speed 10 and
-    /// 0.016 s that is 16%.
+    /// Moves speed * deltaTime towards the target each frame, so the gap closes at a steady speed.
     /// </summary>
     void FollowTarget()
     {
@@ -83,7 +82,7 @@ public class EnemyController : MonoBehaviour
             Disappear();
             return;
         }
-        transform.position = Vector3.Lerp(transform.position, target.position, speed * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
 
         var curDistance = Vector3.Distance(transform.position, target.position);
 

@@ -510,8 +510,8 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		bool isFoundRight = false;
 		bool isFoundForward = false;
 		bool isFoundBackward = false;
-		// Compares x with y (layer count), not z.
-		int maxDistance = (int)System.Math.Max(dimensions.x, dimensions.y);
+		// The larger of width and depth.
+		int maxDistance = (int)System.Math.Max(dimensions.x, dimensions.z);
 		Vector3 freePosition = new Vector3(0, 0, 0);
 		// Probes outward in four directions, taking the first empty cell found at each distance. A
 		// direction stops once it hits a block. If no direction is free at some distance, the last

@@ -34,6 +34,7 @@ public class TrapdoorController : MonoBehaviour
     {
         if (col.CompareTag("Player"))
         {
+            CancelInvoke("BreakBlock");
             RepairBlock();
         }
     }

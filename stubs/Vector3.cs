@@ -28,6 +28,8 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
+        public static Vector3 MoveTowards(Vector3 from, Vector3 to, float maxStep) =>
+            Distance(from, to) <= maxStep ? to : from + (to - from) * (maxStep / Distance(from, to));
 
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }

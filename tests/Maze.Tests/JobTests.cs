@@ -166,6 +166,7 @@ public class JobTests : SceneTest
         PlayEnemyLevel();
         Run("wait 2.1");
         Assert.NotNull(Enemy);
+        Assert.Null(scene.player.transform.parent);
         Run("wait 2");
         Assert.Equal(Enemy.transform, scene.player.transform.parent);
         Assert.False(HasControl);
@@ -183,7 +184,9 @@ public class JobTests : SceneTest
     public void TheLiftCarriesThePlayerUpAndTheTrapdoorBreaksAndMends()
     {
         Play();
-        Run("ddddssaaaa");
+        Run("ddddssaaaa", "d", "wait 1.1");
+        Assert.True(Ground(1, 3).gameObject.activeSelf);
+        Run("a");
         Assert.Equal(Color.gray, Ground(1, 3).GetComponent<Renderer>().material.color);
         Run("wait 1.1");
         Assert.False(Ground(1, 3).gameObject.activeSelf);
