@@ -32,15 +32,15 @@ public class EnemiesManager : Singleton<EnemiesManager>
 		if(enemy != null) {
 			return;
 		}
-		Vector3? enemyPosition = mazeManager.GetNearestPosition(player.position);
+		Vector3 enemyPosition = mazeManager.GetNearestPosition(player.position);
 		// With no usable spawn point yet, the attempt is retried after delay seconds instead of
 		// giving up.
-		if(enemyPosition == null || enemyPosition.Value == Vector3.zero) {
+		if(enemyPosition == Vector3.zero) {
 			Invoke("CreateEnemy", delay);
 			return;
 		}
 
-		GameObject enemyObj = Instantiate(enemyPrefab, enemyPosition.Value, Quaternion.identity) as GameObject;
+		GameObject enemyObj = Instantiate(enemyPrefab, enemyPosition, Quaternion.identity);
 		enemy = enemyObj.GetComponent<EnemyController>();
 		enemy.transform.SetParent(Singleton<MazeManager>.Instance.mazeHolder);
 		enemy.InitEnemy(player, mazeManager.GetRandomPosition(player.position), OnEnemyDisappear);

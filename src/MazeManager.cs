@@ -318,7 +318,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		if (coll != null)
 		{
 			
-			CollectibleController collComponents = (Instantiate(collectible, position, Quaternion.identity) as GameObject).GetComponent<CollectibleController>();
+			CollectibleController collComponents = Instantiate(collectible, position, Quaternion.identity).GetComponent<CollectibleController>();
 			collComponents.Init (coll);
 			collComponents.transform.SetParent (mazeHolder);
 		}
@@ -423,7 +423,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		}
 
 		if (currentEnvironment == null) {
-			currentEnvironment = (Instantiate (enviroment.enviromentPrefab) as GameObject).GetComponent<EnvironmentController> ();
+			currentEnvironment = Instantiate (enviroment.enviromentPrefab).GetComponent<EnvironmentController> ();
 		}
 		currentEnvironment.InitEnvironment (mazeBottom, mazeSize);
 
