@@ -58,9 +58,7 @@ public class CompassController : Singleton<CompassController>
             return Quaternion.identity;
 
         Vector3 targetDir = nextBlock.transform.position - curBlock.transform.position;
-        Quaternion rotation = Quaternion.LookRotation(targetDir);
-
-        return rotation;
+        return Quaternion.LookRotation(targetDir);
     }
 
     public float CooldownTimeRemaining()

@@ -100,12 +100,12 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 				else
 				{
 					// Before every content block except the first, one line is skipped as a
-					// separator. Then one header line is read into additionalStr and never used.
+					// separator. Then one header line is read and skipped.
 					if (y > 1)
 					{
 						reader.ReadLine();
 					}
-					string additionalStr = reader.ReadLine();
+					reader.ReadLine();
 					for (int i = 0; i < dimensions.z; i++)
 					{
 						string str = reader.ReadLine();
@@ -306,8 +306,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 	{
 		Vector3 blockScale = block.transform.localScale;
 
-		Vector3 normolizedPos = new Vector3(Mathf.Round(position.x / blockScale.x), Mathf.Round(position.y / blockScale.y), Mathf.Round(position.z / blockScale.z));
-		return normolizedPos;
+		return new Vector3(Mathf.Round(position.x / blockScale.x), Mathf.Round(position.y / blockScale.y), Mathf.Round(position.z / blockScale.z));
 	}
 
 	void CreateCollectible(Vector3 position)
@@ -389,8 +388,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		// pair.Value is null and this throws, unlike GetGoalBlock.
 		var pair = blocks.Where(x => x.Value.normolizedPosition.y == normolizedPosition.y)
 			.FirstOrDefault(b => b.Value.isLift || b.Value.isFinish);
-		var pos = pair.Value.normolizedPosition - new Vector3 (0, 1, 0);
-		return pos;
+		return pair.Value.normolizedPosition - new Vector3 (0, 1, 0);
 	}
 
 	public Block GetGoalBlock(Vector3 normolizedPosition)
@@ -694,9 +692,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		// Includes the block above, so a null result is filtered out below.
 		blocks.Add (GetBlock (normilizedPos + new Vector3 (0, 1, 0)));
 
-		Block[] blocksArr = blocks.Where (x => x != null).Select (x => x.GetComponent<Block> ()).ToArray ();
-
-		return blocksArr;
+		return blocks.Where (x => x != null).Select (x => x.GetComponent<Block> ()).ToArray ();
 	}
 
 	public Block GetBlockByKey(string key)

@@ -88,9 +88,7 @@ public class PointsManager : Singleton<PointsManager>
 
 	public string TimeToString(float time)
 	{
-		System.TimeSpan t;
-		t = new System.TimeSpan ();
-		t = System.TimeSpan.FromSeconds (time);
+		System.TimeSpan t = System.TimeSpan.FromSeconds (time);
 
 		int minutes = t.Minutes;
 		int seconds = t.Seconds;
