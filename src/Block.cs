@@ -55,8 +55,8 @@ public class Block : MonoBehaviour {
 		}
 		// The marker nearest the given point is chosen, so the face of the cell closest to the tap
 		// gets marked; markers must be non-empty or indexing fails.
-		GameObject[] objectsByExtendedDistance = markers.OrderBy(x => Vector3.Distance(x.transform.position, center)).ToArray();
-		GameObject markerToSet = objectsByExtendedDistance[0];
+		GameObject[] markersByDistance = markers.OrderBy(x => Vector3.Distance(x.transform.position, center)).ToArray();
+		GameObject markerToSet = markersByDistance[0];
 		Renderer markerRenderer = markerToSet.GetComponent<Renderer>();
 		// A face that already shows a marker is left unchanged and reports false.
 		if(markerToSet.activeSelf) {

@@ -12,7 +12,7 @@ public class CameraAnimation : Singleton<CameraAnimation>
     public Transform lookAtPoint;
     private Transform observerPoint;
     private Tweener tweener;
-    private Tweener tweener2;
+    private Tweener moveTweener;
 
     private Vector3 startPosition;
     private Vector3 currentPlayerPosition;
@@ -80,17 +80,17 @@ public class CameraAnimation : Singleton<CameraAnimation>
         // The camera's spot when the swing starts becomes the return target, overriding the cached
         // player position.
         currentPlayerPosition = transform.position;
-        tweener2.Kill();
+        moveTweener.Kill();
         // SetUpdate(true) ignores Time.timeScale, so the move still plays while paused.
-        tweener2 = transform.DOMove(observerPoint.position, speed).OnUpdate(LookAtPoint).SetUpdate(true);
+        moveTweener = transform.DOMove(observerPoint.position, speed).OnUpdate(LookAtPoint).SetUpdate(true);
     }
 
     public void MoveCameraToPlayerPosition()
     {
         Singleton<AudioController>.Instance.PlayOneShotSound("camera_zoom");
-        tweener2.Kill();
+        moveTweener.Kill();
         // Here speed is the move's duration in seconds.
-        tweener2 = transform.DOMove(currentPlayerPosition, speed).OnComplete(ActivatePlayer).SetUpdate(true);
+        moveTweener = transform.DOMove(currentPlayerPosition, speed).OnComplete(ActivatePlayer).SetUpdate(true);
     }
 
     public void Pause()
@@ -99,9 +99,9 @@ public class CameraAnimation : Singleton<CameraAnimation>
         CachePlayerPosition();
         fps.enabled = false;
         // If a return move was under way, snap back to the level start and return there instead.
-        if (tweener2.IsPlaying())
+        if (moveTweener.IsPlaying())
         {
-            tweener2.Kill();
+            moveTweener.Kill();
             transform.position = startPosition;
             currentPlayerPosition = startPosition;
             currentPlayerRotation = startRotation;
@@ -117,7 +117,7 @@ public class CameraAnimation : Singleton<CameraAnimation>
 
     public void ResetPause()
     {
-        tweener2.Kill();
+        moveTweener.Kill();
     }
 
     public void ActivatePlayer()

@@ -48,7 +48,7 @@ public class CompassController : Singleton<CompassController>
         startTime = -reloadTime;
     }
 
-    public Quaternion SetCompassRotation()
+    public Quaternion GetCompassRotation()
     {
         Block curBlock = Singleton<MazeManager>.Instance.GetBlockByWorldPosition(transform.position);
 
@@ -81,7 +81,7 @@ public class CompassController : Singleton<CompassController>
 #endif
         if (compassActive)
         {
-            Vector3 targDir = transform.eulerAngles - SetCompassRotation().eulerAngles;
+            Vector3 targDir = transform.eulerAngles - GetCompassRotation().eulerAngles;
             compassView.ShowDirection(targDir);
         }
     }

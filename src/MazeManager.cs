@@ -454,7 +454,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		Vector3 playerNormPosition = NormalizedPosition (playerWorldPosition);
 		// How far out to search, as cells to the nearer far edge minus one, divided by 1.5.
 		// Example: width 10, player x 2 gives (8-1)/1.5 = 4.
-		int maxDistanCount = (int)((System.Math.Min (dimensions.x - playerNormPosition.x, dimensions.z - playerNormPosition.z) - 1) / 1.5);
+		int maxDistanceCount = (int)((System.Math.Min (dimensions.x - playerNormPosition.x, dimensions.z - playerNormPosition.z) - 1) / 1.5);
 		int floor = (int)playerNormPosition.y;
     	// The upper bound is exclusive, so rand is 0 or 1 and case 2 never runs.
     	int rand = Random.Range (0, 2);
@@ -475,7 +475,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 			break;
 		}
 
-		for (int i = maxDistanCount; i > 0; i--)
+		for (int i = maxDistanceCount; i > 0; i--)
 		{
 			for (int x = 1; x < dimensions.x-1; x++)
 			{
@@ -653,7 +653,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		return blockObject;
 	}
 
-	public Block[] GetBlocskAround(Vector3 normilizedPos)
+	public Block[] GetBlocksAround(Vector3 normilizedPos)
 	{
 		List<GameObject> blocks = new List<GameObject> ();
 
