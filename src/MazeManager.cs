@@ -137,7 +137,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 									// GetComponent on null throws.
 									trapdoorComponent.trapBlock = GetBlock(new Vector3(j, y-1, i)).GetComponent<Block> ();
 									Renderer rend = trapdoor.GetComponent<Renderer>();
-									rend.material.color = new Color(0,0,0,0);
+									rend.material.color = Color.clear;
 									rend.enabled = false;
 									break;
 								
@@ -152,9 +152,9 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 									GameObject fin = AddBlock(new Vector3(j, y, i));
 									Block blockController = fin.GetComponent<Block>();
 									blockController.isFinish = true;
-									Renderer rend1= fin.GetComponent<Renderer>();
-									rend1.material.color = new Color(0,0,0,0);
-									rend1.enabled = false;
+									Renderer finRenderer= fin.GetComponent<Renderer>();
+									finRenderer.material.color = Color.clear;
+									finRenderer.enabled = false;
 									break;
 
 								case 'U':
@@ -162,14 +162,14 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 									// is the cell one layer up, which is the next ground slab.
 									GameObject liftGround = ChangeBlockColor(new Vector3(j, y-1, i), Color.yellow);
 									GameObject lift = AddBlock(new Vector3(j, y, i));
-									Block blockController2 = lift.GetComponent<Block>();
-									blockController2.isLift = true;
+									Block liftBlockController = lift.GetComponent<Block>();
+									liftBlockController.isLift = true;
 									LiftController liftComponent = lift.AddComponent<LiftController>();
 									liftComponent.liftBlock = liftGround.transform;
 									liftComponent.goalPosition = ScaledPosition( new Vector3(j, y+1, i));
-									Renderer rend2 = lift.GetComponent<Renderer>();
-									rend2.material.color = new Color(0,0,0,0);
-									rend2.enabled = false;
+									Renderer liftRenderer = lift.GetComponent<Renderer>();
+									liftRenderer.material.color = Color.clear;
+									liftRenderer.enabled = false;
 									break;
 
 								case 'C':
@@ -199,7 +199,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		// Uses the blocks at (0,0,0) and at the far corner of the grid. A missing asset, or an
 		// empty far-corner cell on the top ground slab, makes GetBlock return null and this line
 		// throws.
-		mazeSize = GetBlock(new Vector3(dimensions.x-1, dimensions.y-1, dimensions.z-1)).transform.position - GetBlock(new Vector3(0, 0, 0)).transform.position;
+		mazeSize = GetBlock(new Vector3(dimensions.x-1, dimensions.y-1, dimensions.z-1)).transform.position - GetBlock(Vector3.zero).transform.position;
 		// Half the span from block (0,0,0) to the far corner. It is only the world centre while
 		// that first block sits at the origin, which holds because AddBlock scales positions from
 		// zero.
@@ -373,7 +373,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		}
 
 		Vector3 normPos = block.normolizedPosition;
-		GameObject blockToCheck = GetBlock (normPos + new Vector3 (0, 1, 0));
+		GameObject blockToCheck = GetBlock (normPos + Vector3.up);
 		if (blockToCheck != null && !blockToCheck.GetComponent<Collider> ().isTrigger)
 		{
 			return false;
@@ -388,7 +388,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		// pair.Value is null and this throws, unlike GetGoalBlock.
 		var pair = blocks.Where(x => x.Value.normolizedPosition.y == normolizedPosition.y)
 			.FirstOrDefault(b => b.Value.isLift || b.Value.isFinish);
-		return pair.Value.normolizedPosition - new Vector3 (0, 1, 0);
+		return pair.Value.normolizedPosition - Vector3.up;
 	}
 
 	public Block GetGoalBlock(Vector3 normolizedPosition)
@@ -399,7 +399,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		{
 			return null;
 		}
-		var block = GetBlock (pair.Value.normolizedPosition - new Vector3 (0, 1, 0));
+		var block = GetBlock (pair.Value.normolizedPosition - Vector3.up);
 
 		return block.GetComponent<Block> ();
 	}
@@ -510,7 +510,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		bool isFoundBackward = false;
 		// The larger of width and depth.
 		int maxDistance = (int)System.Math.Max(dimensions.x, dimensions.z);
-		Vector3 freePosition = new Vector3(0, 0, 0);
+		Vector3 freePosition = Vector3.zero;
 		// Probes outward in four directions, taking the first empty cell found at each distance. A
 		// direction stops once it hits a block. If no direction is free at some distance, the last
 		// free cell is kept.
@@ -632,7 +632,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		}
 
 		// The marker goes on the cell above the block.
-		var pos = block.normolizedPosition + new Vector3 (0, 1, 0);
+		var pos = block.normolizedPosition + Vector3.up;
 		return SetMarker (block, pos, color);
 	}
 
@@ -690,7 +690,7 @@ public class MazeManager : Singleton<MazeManager>, IShortestPath<Block, Block>{
 		}
 
 		// Includes the block above, so a null result is filtered out below.
-		blocks.Add (GetBlock (normilizedPos + new Vector3 (0, 1, 0)));
+		blocks.Add (GetBlock (normilizedPos + Vector3.up));
 
 		return blocks.Where (x => x != null).Select (x => x.GetComponent<Block> ()).ToArray ();
 	}

@@ -13,5 +13,6 @@ namespace UnityEngine
         public static Color yellow => new Color(1, 0.92f, 0.016f);
         public static Color magenta => new Color(1, 0, 1);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f);
+        public static Color clear => new Color(0, 0, 0, 0);
     }
 }
